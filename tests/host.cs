@@ -30,4 +30,12 @@ static class host
         Assert.True(SpinWait.SpinUntil(() => dataSender.dtcnteqzer.Count == 0, 1000));
         return answer.Task.Result;
     }
+
+    /// <summary>Signs in and returns the new session id.</summary>
+    public static string signIn()
+    {
+        (bool ok, string reply) = call((onSuccess, onError) => sender.login("7", "nick", "pw", "1.0", "g", "Nick", onSuccess, onError, true));
+        Assert.True(ok, reply);
+        return reply.Split(';')[0];
+    }
 }
