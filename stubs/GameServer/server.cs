@@ -43,7 +43,7 @@ namespace GameServer
                     new Thread(() =>
                     {
                         try { serve(client); }
-                        catch (IOException) { }
+                        catch (Exception e) { Console.WriteLine("connection ended: " + e.Message); }
                         finally { client.Close(); }
                     }) { IsBackground = true }.Start();
                 }
