@@ -51,38 +51,46 @@ namespace dataCenter
                     string temp = "";
 
                     string receivedData;
-                    StreamReader sr = new StreamReader(stream, Encoding.UTF8);
+                    List<byte> lineBytes = new List<byte>();
 
                     // The login line goes first in the queue, so it is sent before anything queued
                     // by the send methods.
-                    outgoingMessages.Add("1§" + userID + "§" + clan);
+                    lock (outgoingMessages) outgoingMessages.Add("1§" + userID + "§" + clan);
 
                     for (; ; )
                     {
-                        if (outgoingMessages.Count != 0)
+                        // The lists are shared with the caller's thread, so each is used under its
+                        // own lock.
+                        lock (outgoingMessages)
                         {
-                            // The lists are shared with the caller's thread without a lock; an Add
-                            // during this loop can make foreach throw, which ends the connection
-                            // through the catch below.
-                            foreach (var item in outgoingMessages)
+                            if (outgoingMessages.Count != 0)
                             {
-                                byte[] sendBytes = Encoding.UTF8.GetBytes(item + Environment.NewLine);
-                                stream.Write(sendBytes, 0, sendBytes.Length);
-                                stream.Flush();
+                                foreach (var item in outgoingMessages)
+                                {
+                                    byte[] sendBytes = Encoding.UTF8.GetBytes(item + Environment.NewLine);
+                                    stream.Write(sendBytes, 0, sendBytes.Length);
+                                    stream.Flush();
+                                }
+                                outgoingMessages.Clear();
                             }
-                            outgoingMessages.Clear();
+                            // close() has queued the sign-off line, which has just been sent.
+                            if (!serverConnected) break;
                         }
-                        // ReadLine is only called when bytes are waiting, so the loop keeps
-                        // sending queued messages instead of blocking on a read.
-                        if (client.Client.Available > 0)
+                        // Bytes are only read while they are waiting, so the loop keeps sending
+                        // queued messages instead of blocking on a read. Every line that has come
+                        // in is handed on; a line still arriving waits in lineBytes for its end.
+                        while (client.Client.Available > 0)
                         {
-                            receivedData = sr.ReadLine();
+                            int readByte = stream.ReadByte();
+                            if (readByte != '\n') { lineBytes.Add((byte)readByte); continue; }
+                            receivedData = Encoding.UTF8.GetString(lineBytes.ToArray()).TrimEnd('\r');
+                            lineBytes.Clear();
                             // Empty lines and the single "$" line are dropped; any other line is
                             // handed to the game once.
                             if (receivedData != emptyLine() && receivedData.Length > 0 && receivedData != "$") { temp = receivedData; }
                             if (temp != "")
                             {
-                                receivedMessages.Add(temp);
+                                lock (receivedMessages) receivedMessages.Add(temp);
                                 temp = "";
                             }
                         }
@@ -93,7 +101,7 @@ namespace dataCenter
                 {
                     // Errors reach the game as an incoming line prefixed "$5$:", read through
                     // getMessages like normal chat.
-                    receivedMessages.Add("$5$:" + e.Message);
+                    lock (receivedMessages) receivedMessages.Add("$5$:" + e.Message);
                     serverConnected = false;
                 }
                 try
@@ -103,7 +111,7 @@ namespace dataCenter
                 }
                 catch (Exception e)
                 {
-                    receivedMessages.Add("$5$:" + e.Message);
+                    lock (receivedMessages) receivedMessages.Add("$5$:" + e.Message);
                     serverConnected = false;
                 }
             });
@@ -117,7 +125,7 @@ namespace dataCenter
                 // thread has connected.
                 if (serverConnected)
                 {
-                    outgoingMessages.Add(userIds + "§" + text);
+                    lock (outgoingMessages) outgoingMessages.Add(userIds + "§" + text);
                 }
             }
             catch { }
@@ -128,7 +136,7 @@ namespace dataCenter
             {
                 if (serverConnected)
                 {
-                    outgoingMessages.Add(userIds + "§" + "^9^¬" + clanName + "¬" + text);
+                    lock (outgoingMessages) outgoingMessages.Add(userIds + "§" + "^9^¬" + clanName + "¬" + text);
                 }
             }
             catch { }
@@ -139,7 +147,7 @@ namespace dataCenter
             {
                 if (serverConnected)
                 {
-                    outgoingMessages.Add(userIds + "§" + flag + "¬" + flagValue);
+                    lock (outgoingMessages) outgoingMessages.Add(userIds + "§" + flag + "¬" + flagValue);
                 }
             }
             catch { }
@@ -149,9 +157,12 @@ namespace dataCenter
             try
             {
                 // Copies then clears, so each received line is returned by exactly one call.
-                List<string> temp = new List<string>(receivedMessages);
-                receivedMessages.Clear();
-                return temp;
+                lock (receivedMessages)
+                {
+                    List<string> temp = new List<string>(receivedMessages);
+                    receivedMessages.Clear();
+                    return temp;
+                }
             }
             catch { return new List<string>(); }
         }
@@ -161,9 +172,9 @@ namespace dataCenter
             {
                 if (serverConnected)
                 {
-                    // Only queues the sign-off line; the socket stays open and the thread keeps
-                    // looping.
-                    outgoingMessages.Add("2§");
+                    // Queues the sign-off line; the thread sends it, then closes the socket and
+                    // ends.
+                    lock (outgoingMessages) { outgoingMessages.Add("2§"); serverConnected = false; }
                 }
             }
             catch { }

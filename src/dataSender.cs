@@ -36,7 +36,7 @@ namespace dataCenter
 
             try
             {
-                TcpClient tcpClient = new TcpClient(host, port);
+                using TcpClient tcpClient = new TcpClient(host, port);
                 tcpClient.SendTimeout = 15000;
                 tcpClient.ReceiveTimeout = 15000;
                 NetworkStream networkStream = tcpClient.GetStream();
@@ -46,7 +46,8 @@ namespace dataCenter
                 networkStream.Flush();
 
                 StreamReader sr = new StreamReader(networkStream, Encoding.UTF8);
-                temp = sr.ReadLine();  
+                // A connection closed without a reply line is a failure too.
+                temp = sr.ReadLine() ?? "$5$";
                 sendBytes = Encoding.UTF8.GetBytes("+" + Environment.NewLine);
                 networkStream.Write(sendBytes, 0, sendBytes.Length);
                 networkStream.Flush();
@@ -95,11 +96,13 @@ namespace dataCenter
                             if (lg)
                             {
                                 // For login replies the first ';' field becomes the session id
-                                // sent with later commands, and the fourth field with its ';' is
+                                // sent with later commands, and the fourth field and one ';' are
                                 // cut from the stored reply. A reply with fewer than four fields
                                 // throws and is retried.
                                 dtcnt_sgvtvzgw = serverResponse.Split(';')[0];
-                                serverResponse = serverResponse.Replace(serverResponse.Split(';')[3] + ";", "");
+                                List<string> fields = serverResponse.Split(';').ToList();
+                                fields.RemoveAt(3);
+                                serverResponse = string.Join(";", fields);
                             }
                         }                        
                         request.dtcntdvcsv = serverResponse;
