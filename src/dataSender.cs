@@ -99,8 +99,8 @@ namespace dataCenter
                                 // sent with later commands, and the fourth field and one ';' are
                                 // cut from the stored reply. A reply with fewer than four fields
                                 // throws and is retried.
-                                dtcnt_sgvtvzgw = serverResponse.Split(';')[0];
                                 List<string> fields = serverResponse.Split(';').ToList();
+                                dtcnt_sgvtvzgw = fields[0];
                                 fields.RemoveAt(3);
                                 serverResponse = string.Join(";", fields);
                             }
