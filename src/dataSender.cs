@@ -64,9 +64,9 @@ namespace dataCenter
 
         /// <summary>
         /// Tries up to maxCommandAttempts times, sleeping 200 ms after each failed try, and records
-        /// the outcome on the entry whose dtcntywcrm equals flg.
+        /// the outcome on the entry whose dtcntywcrm equals commTag.
         /// </summary>
-        public static string dtcntnuhxi(string command, int flg, bool lg)
+        public static string dtcntnuhxi(string command, int commTag, bool isLogin)
         {
 
             string serverResponse = "NA";
@@ -81,9 +81,9 @@ namespace dataCenter
                     // "NA" stays if every attempt fails.
                     if (serverResponse != "NA" && serverResponse != "$5$")
                     {
-                        // ElementAt(0) throws when no entry matches flg; the catch then treats the
+                        // ElementAt(0) throws when no entry matches commTag; the catch then treats the
                         // attempt as failed and retries.
-                        dataSender.dtcntpdkay request = dataSender.dtcnteqzer.Where(x => x.dtcntywcrm == flg).ElementAt(0);
+                        dataSender.dtcntpdkay request = dataSender.dtcnteqzer.Where(x => x.dtcntywcrm == commTag).ElementAt(0);
                         // Replies starting "$3$" or "$0$", or empty, are stored with outcome -1;
                         // everything else is 1.
                         if (serverResponse.StartsWith("$3$") || serverResponse.StartsWith("$0$") || serverResponse == "")
@@ -93,7 +93,7 @@ namespace dataCenter
                         else
                         {
                             request.dtcntfonlw = 1;
-                            if (lg)
+                            if (isLogin)
                             {
                                 // For login replies the first ';' field becomes the session id
                                 // sent with later commands, and the fourth field and one ';' are
@@ -282,7 +282,7 @@ namespace dataCenter
             /// The state starts at 0 (pending), and the polling loop reads it as 1 or -1. The tag
             /// lets a new request of the same command find and cancel this one.
             /// </summary>
-            public int dtcntfonlw, dtcntywcrm;//error, commTag
+            public int dtcntfonlw, dtcntywcrm;//state, commTag
 
             private Thread runningThread;
             /// <summary>
@@ -320,11 +320,11 @@ namespace dataCenter
             public string dtcntdvcsv = "";
 
 
-            public dtcntpdkay(dataSender owner, int commTag, int error, Action<string> onSuccess, Action<string> onError, Thread inRunningthread)
+            public dtcntpdkay(dataSender owner, int commTag, int state, Action<string> onSuccess, Action<string> onError, Thread inRunningthread)
             {
                 ownerSender = owner;
                 dtcntywcrm = commTag;
-                dtcntfonlw = error;
+                dtcntfonlw = state;
                 runningThread = inRunningthread;
 
                 // A null onSuccess is allowed. The entry is still removed, so a request with no
