@@ -48,8 +48,6 @@ namespace dataCenter
                     stream = client.GetStream();
 
                     serverConnected = true;
-                    string temp = "";
-
                     string receivedData;
                     List<byte> lineBytes = new List<byte>();
 
@@ -87,11 +85,9 @@ namespace dataCenter
                             lineBytes.Clear();
                             // Empty lines and the single "$" line are dropped; any other line is
                             // handed to the game once.
-                            if (receivedData != emptyLine() && receivedData.Length > 0 && receivedData != "$") { temp = receivedData; }
-                            if (temp != "")
+                            if (receivedData.Length > 0 && receivedData != "$")
                             {
-                                lock (receivedMessages) receivedMessages.Add(temp);
-                                temp = "";
+                                lock (receivedMessages) receivedMessages.Add(receivedData);
                             }
                         }
                         Thread.Sleep(2);
@@ -179,7 +175,5 @@ namespace dataCenter
             }
             catch { }
         }
-
-        private string emptyLine() { return ""; }
     }
 }

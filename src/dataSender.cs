@@ -30,8 +30,6 @@ namespace dataCenter
         /// </summary>
         static string sendCommand(string command, string host, int port, string sessionId)
         {
-            String t = command;
-            t += "|" + sessionId;
             String temp = "";
 
             try
@@ -41,7 +39,7 @@ namespace dataCenter
                 tcpClient.ReceiveTimeout = 15000;
                 NetworkStream networkStream = tcpClient.GetStream();
 
-                Byte[] sendBytes = Encoding.UTF8.GetBytes(t + Environment.NewLine);
+                Byte[] sendBytes = Encoding.UTF8.GetBytes(command + "|" + sessionId + Environment.NewLine);
                 networkStream.Write(sendBytes, 0, sendBytes.Length);
                 networkStream.Flush();
 
@@ -371,8 +369,7 @@ namespace dataCenter
 
             // Started last so that the parameter table and the transport initialisation are in
             // place before the first poll.
-            IEnumerator cor = cicle();
-            parentScript.StartCoroutine(cor);
+            parentScript.StartCoroutine(cicle());
         }
 
         /// <summary>
@@ -572,7 +569,7 @@ namespace dataCenter
         {
             // The flag goes out as its number followed by the new value, for example displayName
             // with "Bob" becomes "x12yg|3;Bob".
-            Thread trx = new Thread(() => dtcnt_zehyivon.dtcntnuhxi("x12yg|" + ((int)(paramFlag)).ToString() + ";" + paramValue + "", (int)commands.changeInfo, false));
+            Thread trx = new Thread(() => dtcnt_zehyivon.dtcntnuhxi("x12yg|" + ((int)paramFlag).ToString() + ";" + paramValue + "", (int)commands.changeInfo, false));
 
             if (overwriteCommand)
             {
