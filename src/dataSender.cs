@@ -86,11 +86,11 @@ namespace dataCenter
                         // everything else is 1.
                         if (serverResponse.StartsWith("$3$") || serverResponse.StartsWith("$0$") || serverResponse == "")
                         {
-                            request.dtcntfonlw = -1;
+                            request.dtcntfonlw = (int)dataSender.dtcntjjnnt.dtcntvqwmrv;
                         }
                         else
                         {
-                            request.dtcntfonlw = 1;
+                            request.dtcntfonlw = (int)dataSender.dtcntjjnnt.dtcntpmlpku;
                             if (isLogin)
                             {
                                 // For login replies the first ';' field becomes the session id
@@ -252,7 +252,7 @@ namespace dataCenter
                             // An entry stays queued and is skipped while its state is 0. Its
                             // handler runs on the first pass after the state becomes nonzero, and
                             // the handler removes the entry, so it runs once.
-                            if (x.dtcntfonlw != 0)
+                            if (x.dtcntfonlw != (int)dtcntjjnnt.dtcntyufzko)
                             {
                             // Only keys 1 and -1 are registered in the constructor, so the state
                             // must hold one of those two values once it leaves 0. The result text
@@ -435,7 +435,7 @@ namespace dataCenter
 
             // The entry is queued before Start, so it is already in the list whenever the worker
             // runs, however quickly it finishes.
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.login, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.login, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
         public void getUserData(string userID, Action<string> onSuccess, Action<string> onError, bool overwriteCommand)
@@ -457,7 +457,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.getUserData, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.getUserData, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -479,7 +479,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.setUserData, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.setUserData, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -501,7 +501,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.uploadPic, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.uploadPic, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -521,7 +521,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.getPicsCount, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.getPicsCount, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
         public void getPic(string userID, int numDelta, string picID, bool bytesOnly, Action<string> onSuccess, Action<string> onError, bool overwriteCommand)
@@ -541,7 +541,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.getPic, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.getPic, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -561,7 +561,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.likePic, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.likePic, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -583,7 +583,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.changeInfo, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.changeInfo, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -603,7 +603,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.deletePic, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.deletePic, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -623,7 +623,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.publicatePic, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.publicatePic, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -643,7 +643,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.depublicatePic, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.depublicatePic, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -665,7 +665,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.getGalleryPic, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.getGalleryPic, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -685,7 +685,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.checkIfClanExists, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.checkIfClanExists, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -705,7 +705,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.createClan, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.createClan, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -725,7 +725,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.joinClan, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.joinClan, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -745,7 +745,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.quitClan, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.quitClan, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -765,7 +765,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.getUserIdByName, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.getUserIdByName, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -785,7 +785,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.forceQuitClan, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.forceQuitClan, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -805,7 +805,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.friendRequest, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.friendRequest, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -825,7 +825,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.deleteFriend, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.deleteFriend, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -845,7 +845,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.getFriends, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.getFriends, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -865,7 +865,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.getClanCreator, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.getClanCreator, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -885,7 +885,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.checkIfFriend, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.checkIfFriend, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -905,7 +905,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.friendRequestAccept, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.friendRequestAccept, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -925,7 +925,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.getClanRating, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.getClanRating, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -947,7 +947,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.getClanPlayers, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.getClanPlayers, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -967,7 +967,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.getTopClans, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.getTopClans, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -988,7 +988,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.userAddLike, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.userAddLike, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -1008,7 +1008,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.admBanUser, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.admBanUser, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -1028,7 +1028,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.admDeletePic, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.admDeletePic, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -1054,7 +1054,7 @@ namespace dataCenter
                 });
             }
             // Queued before Start, for the same reason as in login.
-            dtcnteqzer.Add(new dtcntpdkay(this, commTag, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, commTag, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -1148,7 +1148,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.getBlackList, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.getBlackList, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -1168,7 +1168,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.addToBlackList, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.addToBlackList, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -1188,7 +1188,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.removeFromBlackList, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.removeFromBlackList, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -1209,7 +1209,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.getTopPlayers, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.getTopPlayers, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -1230,7 +1230,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.changeLogin, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.changeLogin, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -1252,7 +1252,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.admSetUserData, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.admSetUserData, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -1273,7 +1273,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.admRecalcGalleryPics, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.admRecalcGalleryPics, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -1294,7 +1294,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.admSetPicData, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.admSetPicData, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -1314,7 +1314,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.admRecalcUserLikes, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.admRecalcUserLikes, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -1335,7 +1335,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.win, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.win, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -1357,7 +1357,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.changeStyle, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.changeStyle, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -1378,7 +1378,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.admSetRegId, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.admSetRegId, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
 
@@ -1398,7 +1398,7 @@ namespace dataCenter
                 });
             }
 
-            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.admGetRegId, 0, onSuccess, onError, trx));
+            dtcnteqzer.Add(new dtcntpdkay(this, (int)commands.admGetRegId, (int)dtcntjjnnt.dtcntyufzko, onSuccess, onError, trx));
             trx.Start();
         }
     }
