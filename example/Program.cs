@@ -25,7 +25,7 @@ class Program
         printMessages(chat);
         chat.sendText("2", "hello");
         printMessages(chat);
-        // chatClient's thread never ends by itself.
+        // The chat thread runs until close() is called; the example ends the process instead.
         Environment.Exit(0);
     }
 
