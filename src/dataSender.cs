@@ -79,8 +79,8 @@ namespace dataCenter
                     // "NA" stays if every attempt fails.
                     if (serverResponse != "NA" && serverResponse != "$5$")
                     {
-                        // ElementAt(0) throws when no entry matches commTag; the catch then treats the
-                        // attempt as failed and retries.
+                        // ElementAt(0) throws when no entry matches commTag; the catch then treats
+                        // the attempt as failed and retries.
                         dataSender.dtcntpdkay request = dataSender.dtcnteqzer.Where(x => x.dtcntywcrm == commTag).ElementAt(0);
                         // Replies starting "$3$" or "$0$", or empty, are stored with outcome -1;
                         // everything else is 1.
